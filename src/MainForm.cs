@@ -28,9 +28,9 @@ namespace QC_Editor
             textEditorControl1.SetHighlighting("C#"); // Borrow highlighting from C# because of similarities
             backgroundThread.WorkerSupportsCancellation = true; // Signals the process to stop working
             if (!Directory.Exists(modelInputFolder.SelectedPath)) // Checks if the directory exists and if it doesn't..
-                modelInputFolder.SelectedPath = @"C:\"; // Then it's changed to default
+                modelInputFolder.SelectedPath = Path.GetPathRoot(Application.StartupPath); // Then it's changed to default
             if (!Directory.Exists(modelOutputFolder.SelectedPath)) // The same as above..
-                modelOutputFolder.SelectedPath = @"C:\";
+                modelOutputFolder.SelectedPath = Path.GetPathRoot(Application.StartupPath);
         }
 
         private Process proc = new Process(); // Initializes process class for starting and running OUR console application for compiling
@@ -204,7 +204,6 @@ namespace QC_Editor
                 var toolPath = modelInputFolder.SelectedPath;
                 var gamePath = modelOutputFolder.SelectedPath;
 
-                FindMyText(qcdata.Trim(), start, richTextBox1.Text.Length);
                 var checkseq = FindMyText(seq.Trim(), start, richTextBox1.Text.Length);
                 var checkmatdir = FindMyText(matdir.Trim(), start, richTextBox1.Text.Length);
                 var checkmodeldir = FindMyText(modeldir.Trim(), start, richTextBox1.Text.Length);
@@ -351,7 +350,7 @@ namespace QC_Editor
                 MessageBox.Show("No collision has been specified but includemodel exists, make sure the included model has a physic model (.phy)", "Compiler Warning!", MessageBoxButtons.OK, MessageBoxIcon.Error); // let it compile, it might have a model physics file.. 
             }
             // Now we need to set it up where the tools are allowed to read the files specified without errors!!!
-            var plainqc = toolPath + @"\QCTemp.qc";
+            var plainqc = toolPath + Path.DirectorySeparatorChar + "QCTemp.qc";
             File.WriteAllText(plainqc, richTextBox1.Text, Encoding.ASCII); // Checks are done, now we can say the QC is ready for compiling!
             progressBar1.Visible = true;
             HasCompiled = true; // We have compiled and now we're ready for viewing
@@ -378,23 +377,23 @@ namespace QC_Editor
             proc.StartInfo.UseShellExecute = false;
             proc.StartInfo.RedirectStandardOutput = true; // Redirect the output so it can be read
             proc.StartInfo.WorkingDirectory = toolFolder;
-            proc.StartInfo.FileName = (toolFolder + @"\" + "studiomdl.exe");
+            proc.StartInfo.FileName = (toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe");
             if (defineBonesToolStripMenuItem.Checked && !fullCollideToolStripMenuItem.Checked && !customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + @"\" + "studiomdl.exe " + createSkeleton + " -game " + createdIn + " " + includesForGame + @"\" + @"QCTemp.qc");
+                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createSkeleton + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
             else if (!defineBonesToolStripMenuItem.Checked && fullCollideToolStripMenuItem.Checked && !customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + @"\" + "studiomdl.exe " + createCollision + " -game " + createdIn + " " + includesForGame + @"\" + @"QCTemp.qc");
+                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createCollision + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
             else if (!defineBonesToolStripMenuItem.Checked && !fullCollideToolStripMenuItem.Checked && customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + @"\" + "studiomdl.exe " + customParams + " -game " + createdIn + " " + includesForGame + @"\" + @"QCTemp.qc");
+                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + customParams + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
             else if (defineBonesToolStripMenuItem.Checked && !fullCollideToolStripMenuItem.Checked && customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + @"\" + "studiomdl.exe " + createSkeleton + " " + customParams + " -game " + createdIn + " " + includesForGame + @"\" + @"QCTemp.qc");
+                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createSkeleton + " " + customParams + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
             else if (defineBonesToolStripMenuItem.Checked && fullCollideToolStripMenuItem.Checked && !customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + @"\" + "studiomdl.exe " + createCollision + "  " + createSkeleton + " -game " + createdIn + " " + includesForGame + @"\" + @"QCTemp.qc");
+                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createCollision + "  " + createSkeleton + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
             else if (!defineBonesToolStripMenuItem.Checked && fullCollideToolStripMenuItem.Checked && customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + @"\" + "studiomdl.exe " + createCollision + " " + customParams + " -game " + createdIn + " " + includesForGame + @"\" + @"QCTemp.qc");
+                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createCollision + " " + customParams + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
             else if (defineBonesToolStripMenuItem.Checked && fullCollideToolStripMenuItem.Checked && customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + @"\" + "studiomdl.exe " + createCollision + "  " + createSkeleton + " " + customParams + " -game " + createdIn + " " + includesForGame + @"\" + @"QCTemp.qc");
+                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createCollision + "  " + createSkeleton + " " + customParams + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
             else if (!defineBonesToolStripMenuItem.Checked && !fullCollideToolStripMenuItem.Checked && !customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + @"\" + "studiomdl.exe " + "-game " + createdIn + " " + includesForGame + @"\" + @"QCTemp.qc");
+                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + "-game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
             proc.Start();
             proc.WaitForExit(); // Once this is done, the console will quit...
 
@@ -417,7 +416,7 @@ namespace QC_Editor
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             var m = modelInputFolder.SelectedPath;
-            var ScriptHold = m + @"\" + "QCTemp.qc";
+            var ScriptHold = m + Path.DirectorySeparatorChar + "QCTemp.qc";
             File.Delete(ScriptHold); // After compiling is finished, the QCTemp is deleted just because it's not needed anymore
         }
 
