@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
@@ -39,21 +40,39 @@ namespace QC_Editor.Tests
             closer.Start();
         }
 
+        // Mono posts every form's background work back to the thread that first made a form,
+        // so all tests run on one thread that lives as long as the test run.
+        static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+
+        static Driver()
+        {
+            var thread = new Thread(() =>
+            {
+                foreach (var test in work.GetConsumingEnumerable())
+                    test();
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+        }
+
         public static void Run(Action<Driver> test)
         {
             Exception failure = null;
-            var thread = new Thread(() =>
+            using (var done = new ManualResetEventSlim())
             {
-                try
+                work.Add(() =>
                 {
-                    using (var driver = new Driver())
-                        test(driver);
-                }
-                catch (Exception e) { failure = e; }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+                    try
+                    {
+                        using (var driver = new Driver())
+                            test(driver);
+                    }
+                    catch (Exception e) { failure = e; }
+                    done.Set();
+                });
+                done.Wait();
+            }
             if (failure != null)
                 ExceptionDispatchInfo.Capture(failure).Throw();
         }

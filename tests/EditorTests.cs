@@ -26,7 +26,8 @@ namespace QC_Editor.Tests
                 Assert.Equal("Evmenex's QC Editor Advanced Edition", d.Form.Text);
                 Assert.Equal(Resources.NoticeCD, d.Get<TextEditorControl>("textEditorControl1").Text);
                 Assert.Equal(tools, d.Get<FolderBrowserDialog>("modelInputFolder").SelectedPath);
-                Assert.Equal(@"C:\", d.Get<FolderBrowserDialog>("modelOutputFolder").SelectedPath);
+                var root = d.Get<FolderBrowserDialog>("modelOutputFolder").SelectedPath;
+                Assert.True(Directory.Exists(root) && Path.GetPathRoot(root) == root);
                 Assert.True(d.PumpUntil(() => d.Form.Opacity == 1));
             });
         }
