@@ -13,14 +13,14 @@ namespace QC_Editor.Tests
 {
     // Compiles through File > Compile with the studiomdl stand-in copied into a new Input folder,
     // a game folder holding gameinfo.txt, and a pid file that names a live process as Steam's service.
-    public class CompileTests
+    public class CompileTests : IDisposable
     {
         static readonly string SteamPid = Path.Combine(Path.GetTempPath(), "Steam Client Service.pid");
-        readonly string tools, game, models, qc;
+        readonly string root, tools, game, models, qc;
 
         public CompileTests()
         {
-            var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             tools = Directory.CreateDirectory(Path.Combine(root, "bin tools")).FullName;
             game = Directory.CreateDirectory(Path.Combine(root, "game")).FullName;
             models = Directory.CreateDirectory(Path.Combine(root, "models")).FullName;
@@ -30,6 +30,11 @@ namespace QC_Editor.Tests
             File.WriteAllText(Path.Combine(models, "box_idle.smd"), "version 1\n");
             qc = "$cd \"" + models + "\"\n$modelname \"test/box.mdl\"\n$cdmaterials \"models/test\"\n$model \"body\" \"box_ref.smd\"\n$sequence idle \"box_idle.smd\"\n";
             File.WriteAllText(SteamPid, Process.GetCurrentProcess().Id.ToString());
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(root, true);
         }
 
         void Compile(Driver d, string text)
