@@ -16,12 +16,13 @@ namespace QC_Editor.Tests
     public class CompileTests : IDisposable
     {
         static readonly string SteamPid = Path.Combine(Path.GetTempPath(), "Steam Client Service.pid");
-        readonly string root, tools, game, models, qc;
+        readonly string root, tools, game, models, qc, qcTemp;
 
         public CompileTests()
         {
             root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             tools = Directory.CreateDirectory(Path.Combine(root, "bin tools")).FullName;
+            qcTemp = Path.Combine(tools, "QCTemp.qc");
             game = Directory.CreateDirectory(Path.Combine(root, "game")).FullName;
             models = Directory.CreateDirectory(Path.Combine(root, "models")).FullName;
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "studiomdl.exe"), Path.Combine(tools, "studiomdl.exe"));
@@ -48,7 +49,7 @@ namespace QC_Editor.Tests
         string CompileToTheEnd(Driver d, string text)
         {
             Compile(d, text);
-            Assert.True(d.PumpUntil(() => !d.Get<BackgroundWorker>("backgroundThread").IsBusy && !File.Exists(Path.Combine(tools, "QCTemp.qc"))));
+            Assert.True(d.PumpUntil(() => !d.Get<BackgroundWorker>("backgroundThread").IsBusy && !File.Exists(qcTemp)));
             return d.Get<TextBox>("textBox1").Text;
         }
 
@@ -61,12 +62,12 @@ namespace QC_Editor.Tests
                 var log = d.Get<TextBox>("textBox1");
                 var button = d.Get<Button>("button1");
                 Compile(d, qc);
-                Assert.True(File.Exists(Path.Combine(tools, "QCTemp.qc")));
+                Assert.True(File.Exists(qcTemp));
                 Assert.True(log.Visible && d.Get<ProgressBar>("progressBar1").Visible && button.Visible);
                 Assert.Equal("Compile Log: Fetching Data...", log.Text);
                 Assert.Equal("Cancel", button.Text);
 
-                Assert.True(d.PumpUntil(() => !File.Exists(Path.Combine(tools, "QCTemp.qc"))));
+                Assert.True(d.PumpUntil(() => !File.Exists(qcTemp)));
                 Assert.Equal("Clear Log", button.Text);
                 Assert.Equal(new[] {
                     "Options: (none)",
@@ -121,7 +122,7 @@ namespace QC_Editor.Tests
                 Assert.Equal("", log.Text);
                 d.Click("compileToolStripMenuItem");
                 Assert.Contains("Warning!: The compiler is currently busy, please wait a moment...", d.Boxes);
-                Assert.True(d.PumpUntil(() => !File.Exists(Path.Combine(tools, "QCTemp.qc"))));
+                Assert.True(d.PumpUntil(() => !File.Exists(qcTemp)));
                 d.Click("clearLogToolStripMenuItem");
                 Assert.Equal("Alert!: No compile log was found.", d.Boxes[d.Boxes.Count - 1]);
 
@@ -152,7 +153,7 @@ namespace QC_Editor.Tests
                 d.Answer = DialogResult.Cancel;
                 Compile(d, qc);
                 Assert.Equal(new[] { "Fatal Error!: Steam Service is not running!\n" }, d.Boxes);
-                Assert.False(File.Exists(Path.Combine(tools, "QCTemp.qc")) || d.Get<TextBox>("textBox1").Visible);
+                Assert.False(File.Exists(qcTemp) || d.Get<TextBox>("textBox1").Visible);
 
                 d.Answer = DialogResult.Retry;
                 Compile(d, qc);
@@ -187,7 +188,7 @@ namespace QC_Editor.Tests
                     "Fatal Error!: Studiomdl.exe not found! Change Studiomodel Path!",
                     "Fatal Error!: No Gameinfo Path has been selected!",
                     "Fatal Error!: Gameinfo.txt not found! Change Gameinfo Path!" }, d.Boxes);
-                Assert.False(File.Exists(Path.Combine(tools, "QCTemp.qc")));
+                Assert.False(File.Exists(qcTemp));
             });
         }
 
@@ -227,7 +228,7 @@ namespace QC_Editor.Tests
                     d.Boxes.Clear();
                     Compile(d, c[0] == "" ? "" : qc.Replace(c[0], c[0] == ".smd" ? ".dmx" : "//"));
                     Assert.Equal(new[] { "Fatal Error!: " + c[1] }, d.Boxes);
-                    Assert.False(File.Exists(Path.Combine(tools, "QCTemp.qc")));
+                    Assert.False(File.Exists(qcTemp));
                 }
             });
         }
