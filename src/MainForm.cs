@@ -395,13 +395,13 @@ namespace QC_Editor
             else if (!defineBonesToolStripMenuItem.Checked && !fullCollideToolStripMenuItem.Checked && !customToolStripMenuItem.Checked)
                 proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + "-game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
             proc.Start();
-            proc.WaitForExit(); // Once this is done, the console will quit...
 
             StreamReader str = proc.StandardOutput; // Reads the log
             try
             {
                 // Adds results to textbox
                 var data = str.ReadToEnd(); // Reads stream
+                proc.WaitForExit(); // Once this is done, the console will quit...
                 ControlExtensions.Invoke(textBox1, new Action(() => { textBox1.Text = data; })); // SetText method from standpoint..
                 ControlExtensions.Invoke(button1, new Action(() => { button1.Text = "Clear Log"; })); // Finished processsing 
             }

@@ -77,6 +77,12 @@ namespace QC_Editor.Tests
                     "Completed \"test/box.mdl\"" }, log.Text.Trim().Split('\n'));
                 Assert.Equal(tools, Settings.Default.LastSelectedToolFolder);
                 Assert.Equal(game, Settings.Default.LastSelectedGameFolder);
+
+                button.PerformClick();
+                var sequences = "";
+                for (var i = 0; i < 2000; i++)
+                    sequences += "$sequence idle" + i + " \"box_idle.smd\"\n";
+                Assert.EndsWith("Completed \"test/box.mdl\"\n", CompileToTheEnd(d, qc + sequences)); // a log longer than the pipe holds
             });
         }
 
