@@ -44,7 +44,7 @@ namespace QC_Editor
 
         private void instructionsToolStripMenuItem_Click(object sender, EventArgs e) // Description section
         {
-            MessageBox.Show(string.Format("This editor is for advanced users!\nTo get started, open your QC file or start writing from scratch!\nWhen you're done you can either use the built in compiler or another compiler if you prefer.\nRemember that you'll have to specify the $cd directory path or else you can't compile!"), "Instructions", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show("This editor is for advanced users!\nTo get started, open your QC file or start writing from scratch!\nWhen you're done you can either use the built in compiler or another compiler if you prefer.\nRemember that you'll have to specify the $cd directory path or else you can't compile!", "Instructions", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e) // This is for finding QC files on your pc to open/edit.
@@ -204,13 +204,13 @@ namespace QC_Editor
                 var toolPath = modelInputFolder.SelectedPath;
                 var gamePath = modelOutputFolder.SelectedPath;
 
-                var checkseq = FindMyText(seq.Trim(), start, richTextBox1.Text.Length);
-                var checkmatdir = FindMyText(matdir.Trim(), start, richTextBox1.Text.Length);
-                var checkmodeldir = FindMyText(modeldir.Trim(), start, richTextBox1.Text.Length);
-                var checkmodelref = FindMyText(modelref.Trim(), start, richTextBox1.Text.Length);
-                var checksmdfile = FindMyWord(smdfile.Trim(), start, richTextBox1.Text.Length);
-                var checksmddir = FindMyText(smddir.Trim(), start, richTextBox1.Text.Length);
-                var checkvfxfind = FindMyWord(vfxref.Trim(), start, richTextBox1.Text.Length);
+                var checkseq = FindMyText(seq, start, richTextBox1.Text.Length);
+                var checkmatdir = FindMyText(matdir, start, richTextBox1.Text.Length);
+                var checkmodeldir = FindMyText(modeldir, start, richTextBox1.Text.Length);
+                var checkmodelref = FindMyText(modelref, start, richTextBox1.Text.Length);
+                var checksmdfile = FindMyWord(smdfile, start, richTextBox1.Text.Length);
+                var checksmddir = FindMyText(smddir, start, richTextBox1.Text.Length);
+                var checkvfxfind = FindMyWord(vfxref, start, richTextBox1.Text.Length);
 
                 // Checks the status of steam!
                 var checksteam = new ServiceController("Steam Client Service"); // Find the Steam.exe service
@@ -241,7 +241,7 @@ namespace QC_Editor
                 return;
             }
             // Otherwise we can proceed... SAVE the path!
-            Settings.Default.LastSelectedToolFolder = modelInputFolder.SelectedPath.ToString();
+            Settings.Default.LastSelectedToolFolder = modelInputFolder.SelectedPath;
             Settings.Default.Save(); // Save it to the settings... 
 
             if (gamePath == "") // Check if there's a directory for output program ( models )
@@ -256,7 +256,7 @@ namespace QC_Editor
                 MessageBox.Show("Gameinfo.txt not found! Change Gameinfo Path!", "Fatal Error!", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            Settings.Default.LastSelectedGameFolder = modelOutputFolder.SelectedPath.ToString();
+            Settings.Default.LastSelectedGameFolder = modelOutputFolder.SelectedPath;
             Settings.Default.Save();
 
             var userinput = textBox2.Text;
@@ -285,9 +285,9 @@ namespace QC_Editor
                 }
             }
 
-            var matchcollide = FindMyText("$collisionmodel".Trim(), start, richTextBox1.Text.Length);
-            var matchcollisionjoints = FindMyText("$collisionjoints".Trim(), start, richTextBox1.Text.Length);
-            var matchincludemodel = FindMyText("$includemodel".Trim(), start, richTextBox1.Text.Length);
+            var matchcollide = FindMyText("$collisionmodel", start, richTextBox1.Text.Length);
+            var matchcollisionjoints = FindMyText("$collisionjoints", start, richTextBox1.Text.Length);
+            var matchincludemodel = FindMyText("$includemodel", start, richTextBox1.Text.Length);
 
             if (qcdata == "") // If the data is empty...
             {
@@ -379,21 +379,21 @@ namespace QC_Editor
             proc.StartInfo.WorkingDirectory = toolFolder;
             proc.StartInfo.FileName = (toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe");
             if (defineBonesToolStripMenuItem.Checked && !fullCollideToolStripMenuItem.Checked && !customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createSkeleton + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
+                proc.StartInfo.Arguments = toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createSkeleton + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc";
             else if (!defineBonesToolStripMenuItem.Checked && fullCollideToolStripMenuItem.Checked && !customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createCollision + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
+                proc.StartInfo.Arguments = toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createCollision + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc";
             else if (!defineBonesToolStripMenuItem.Checked && !fullCollideToolStripMenuItem.Checked && customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + customParams + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
+                proc.StartInfo.Arguments = toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + customParams + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc";
             else if (defineBonesToolStripMenuItem.Checked && !fullCollideToolStripMenuItem.Checked && customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createSkeleton + " " + customParams + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
+                proc.StartInfo.Arguments = toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createSkeleton + " " + customParams + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc";
             else if (defineBonesToolStripMenuItem.Checked && fullCollideToolStripMenuItem.Checked && !customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createCollision + "  " + createSkeleton + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
+                proc.StartInfo.Arguments = toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createCollision + "  " + createSkeleton + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc";
             else if (!defineBonesToolStripMenuItem.Checked && fullCollideToolStripMenuItem.Checked && customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createCollision + " " + customParams + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
+                proc.StartInfo.Arguments = toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createCollision + " " + customParams + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc";
             else if (defineBonesToolStripMenuItem.Checked && fullCollideToolStripMenuItem.Checked && customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createCollision + "  " + createSkeleton + " " + customParams + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
+                proc.StartInfo.Arguments = toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + createCollision + "  " + createSkeleton + " " + customParams + " -game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc";
             else if (!defineBonesToolStripMenuItem.Checked && !fullCollideToolStripMenuItem.Checked && !customToolStripMenuItem.Checked)
-                proc.StartInfo.Arguments = string.Format(toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + "-game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc");
+                proc.StartInfo.Arguments = toolFolder + Path.DirectorySeparatorChar + "studiomdl.exe " + "-game " + createdIn + " " + includesForGame + Path.DirectorySeparatorChar + @"QCTemp.qc";
             proc.Start();
 
             StreamReader str = proc.StandardOutput; // Reads the log
