@@ -67,20 +67,14 @@ namespace QC_Editor
         #region QCTexting
         public int FindMyText(string txtToSearch, int searchStart, int searchEnd)
         {
-            int txt = -1;
             indexOfSearchText = richTextBox1.Find(txtToSearch, searchStart, searchEnd, RichTextBoxFinds.WholeWord); // Checks the text for any character that matches the {value}!
-            if (indexOfSearchText != -1)
-                txt = indexOfSearchText;
-            return txt;
+            return indexOfSearchText;
         }
 
         public int FindMyWord(string txtToSearch, int searchStart, int searchEnd)
         {
-            int txt = -1;
             indexOfSearchText = richTextBox1.Find(txtToSearch, searchStart, searchEnd, RichTextBoxFinds.None); // Checks the text for any character that matches the {value}!
-            if (indexOfSearchText != -1)
-                txt = indexOfSearchText;
-            return txt;
+            return indexOfSearchText;
         }
 
         private void clearLogToolStripMenuItem_Click(object sender, EventArgs e) // If it's not closed..
@@ -402,8 +396,8 @@ namespace QC_Editor
                 // Adds results to textbox
                 var data = str.ReadToEnd(); // Reads stream
                 proc.WaitForExit(); // Once this is done, the console will quit...
-                ControlExtensions.Invoke(textBox1, new Action(() => { textBox1.Text = data; })); // SetText method from standpoint..
-                ControlExtensions.Invoke(button1, new Action(() => { button1.Text = "Clear Log"; })); // Finished processsing 
+                ControlExtensions.Invoke(textBox1, () => { textBox1.Text = data; }); // SetText method from standpoint..
+                ControlExtensions.Invoke(button1, () => { button1.Text = "Clear Log"; }); // Finished processsing 
             }
             finally
             {
@@ -915,10 +909,7 @@ namespace QC_Editor
         {
             if (control.InvokeRequired)
             {
-                control.Invoke(new Action(() =>
-                {
-                    action();
-                }));
+                control.Invoke(action);
             }
             else action();
         }
