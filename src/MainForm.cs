@@ -90,9 +90,9 @@ namespace QC_Editor
 
         private bool DoesSteamExistOnLocalMachine() // This is for if Steam.exe exists!!
         {
-            RegistryKey DoesExist = Registry.CurrentUser; // Check registry for steam
-            DoesExist = DoesExist.OpenSubKey(@"Software\Valve\Steam"); // Key for steam used in checking
-            if (DoesExist != null) // If the key exists...
+            RegistryKey steamKey = Registry.CurrentUser; // Check registry for steam
+            steamKey = steamKey.OpenSubKey(@"Software\Valve\Steam"); // Key for steam used in checking
+            if (steamKey != null) // If the key exists...
                 return true; // Steam exists...
 
             return false; // Output false because it doesn't exist.
@@ -100,10 +100,10 @@ namespace QC_Editor
 
         private string GetSteamExecutable() // This is used for getting the current directory of Steam.exe ----
         {
-            RegistryKey DoesExist = Registry.CurrentUser; // Check registry for steam
-            DoesExist = DoesExist.OpenSubKey(@"Software\Valve\Steam"); // Key for steam used in checking
-            if (DoesExist != null) // If the key exists...
-                return DoesExist.GetValue("SteamExe").ToString(); // Get {SteamExe.exe} from the Valve's Key in Software Branch
+            RegistryKey steamKey = Registry.CurrentUser; // Check registry for steam
+            steamKey = steamKey.OpenSubKey(@"Software\Valve\Steam"); // Key for steam used in checking
+            if (steamKey != null) // If the key exists...
+                return steamKey.GetValue("SteamExe").ToString(); // Get {SteamExe.exe} from the Valve's Key in Software Branch
 
             return null; // Output null because it doesn't exist.
         }
@@ -409,8 +409,8 @@ namespace QC_Editor
 
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            var m = modelInputFolder.SelectedPath;
-            var ScriptHold = m + Path.DirectorySeparatorChar + "QCTemp.qc";
+            var toolFolder = modelInputFolder.SelectedPath;
+            var ScriptHold = toolFolder + Path.DirectorySeparatorChar + "QCTemp.qc";
             File.Delete(ScriptHold); // After compiling is finished, the QCTemp is deleted just because it's not needed anymore
         }
 
