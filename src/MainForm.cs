@@ -65,13 +65,13 @@ namespace QC_Editor
         #endregion FormProperties
 
         #region QCTexting
-        public int FindMyText(string txtToSearch, int searchStart, int searchEnd)
+        public int FindMyWord(string txtToSearch, int searchStart, int searchEnd)
         {
             indexOfSearchText = richTextBox1.Find(txtToSearch, searchStart, searchEnd, RichTextBoxFinds.WholeWord); // Checks the text for any character that matches the {value}!
             return indexOfSearchText;
         }
 
-        public int FindMyWord(string txtToSearch, int searchStart, int searchEnd)
+        public int FindMyText(string txtToSearch, int searchStart, int searchEnd)
         {
             indexOfSearchText = richTextBox1.Find(txtToSearch, searchStart, searchEnd, RichTextBoxFinds.None); // Checks the text for any character that matches the {value}!
             return indexOfSearchText;
@@ -198,13 +198,13 @@ namespace QC_Editor
                 var toolPath = modelInputFolder.SelectedPath;
                 var gamePath = modelOutputFolder.SelectedPath;
 
-                var checkseq = FindMyText(seq, start, richTextBox1.Text.Length);
-                var checkmatdir = FindMyText(matdir, start, richTextBox1.Text.Length);
-                var checkmodeldir = FindMyText(modeldir, start, richTextBox1.Text.Length);
-                var checkmodelref = FindMyText(modelref, start, richTextBox1.Text.Length);
-                var checksmdfile = FindMyWord(smdfile, start, richTextBox1.Text.Length);
-                var checksmddir = FindMyText(smddir, start, richTextBox1.Text.Length);
-                var checkvfxfind = FindMyWord(vfxref, start, richTextBox1.Text.Length);
+                var checkseq = FindMyWord(seq, start, richTextBox1.Text.Length);
+                var checkmatdir = FindMyWord(matdir, start, richTextBox1.Text.Length);
+                var checkmodeldir = FindMyWord(modeldir, start, richTextBox1.Text.Length);
+                var checkmodelref = FindMyWord(modelref, start, richTextBox1.Text.Length);
+                var checksmdfile = FindMyText(smdfile, start, richTextBox1.Text.Length);
+                var checksmddir = FindMyWord(smddir, start, richTextBox1.Text.Length);
+                var checkvfxfind = FindMyText(vfxref, start, richTextBox1.Text.Length);
 
                 // Checks the status of steam!
                 var checksteam = new ServiceController("Steam Client Service"); // Find the Steam.exe service
@@ -279,9 +279,9 @@ namespace QC_Editor
                 }
             }
 
-            var matchcollide = FindMyText("$collisionmodel", start, richTextBox1.Text.Length);
-            var matchcollisionjoints = FindMyText("$collisionjoints", start, richTextBox1.Text.Length);
-            var matchincludemodel = FindMyText("$includemodel", start, richTextBox1.Text.Length);
+            var matchcollide = FindMyWord("$collisionmodel", start, richTextBox1.Text.Length);
+            var matchcollisionjoints = FindMyWord("$collisionjoints", start, richTextBox1.Text.Length);
+            var matchincludemodel = FindMyWord("$includemodel", start, richTextBox1.Text.Length);
 
             if (qcdata == "") // If the data is empty...
             {
