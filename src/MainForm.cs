@@ -77,7 +77,7 @@ namespace QC_Editor
             return indexOfSearchText;
         }
 
-        private void clearLogToolStripMenuItem_Click(object sender, EventArgs e) // If it's not closed..
+        private void viewLogToolStripMenuItem_Click(object sender, EventArgs e) // If it's not closed..
         {
             if (HasCompiled && !textBox1.Visible) // And has compiled once already..
             {
@@ -518,7 +518,7 @@ namespace QC_Editor
             this.compileSetupToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.inputToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.outputToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.clearLogToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.viewLogToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.commandToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.defineBonesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.fullCollideToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -600,7 +600,7 @@ namespace QC_Editor
             this.compileSetupToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.inputToolStripMenuItem,
             this.outputToolStripMenuItem,
-            this.clearLogToolStripMenuItem});
+            this.viewLogToolStripMenuItem});
             this.compileSetupToolStripMenuItem.Name = "compileSetupToolStripMenuItem";
             this.compileSetupToolStripMenuItem.Size = new System.Drawing.Size(97, 20);
             this.compileSetupToolStripMenuItem.Text = "Compile Setup";
@@ -623,14 +623,14 @@ namespace QC_Editor
             this.outputToolStripMenuItem.Text = "Output";
             this.outputToolStripMenuItem.Click += new System.EventHandler(this.outputToolStripMenuItem_Click);
             // 
-            // clearLogToolStripMenuItem
+            // viewLogToolStripMenuItem
             // 
-            this.clearLogToolStripMenuItem.Image = global::QC_Editor.Properties.Resources.Log;
-            this.clearLogToolStripMenuItem.Name = "clearLogToolStripMenuItem";
-            this.clearLogToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.L)));
-            this.clearLogToolStripMenuItem.Size = new System.Drawing.Size(162, 22);
-            this.clearLogToolStripMenuItem.Text = "View Log";
-            this.clearLogToolStripMenuItem.Click += new System.EventHandler(this.clearLogToolStripMenuItem_Click);
+            this.viewLogToolStripMenuItem.Image = global::QC_Editor.Properties.Resources.Log;
+            this.viewLogToolStripMenuItem.Name = "viewLogToolStripMenuItem";
+            this.viewLogToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.L)));
+            this.viewLogToolStripMenuItem.Size = new System.Drawing.Size(162, 22);
+            this.viewLogToolStripMenuItem.Text = "View Log";
+            this.viewLogToolStripMenuItem.Click += new System.EventHandler(this.viewLogToolStripMenuItem_Click);
             // 
             // commandToolStripMenuItem
             // 
@@ -891,7 +891,7 @@ namespace QC_Editor
         private System.Windows.Forms.FolderBrowserDialog modelOutputFolder;
         private System.Windows.Forms.ToolStripMenuItem versionToolStripMenuItem;
         private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.ToolStripMenuItem clearLogToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem viewLogToolStripMenuItem;
         private System.ComponentModel.BackgroundWorker backgroundThread;
         private System.Windows.Forms.ToolStripMenuItem commandToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem defineBonesToolStripMenuItem;

@@ -129,13 +129,13 @@ namespace QC_Editor.Tests
                 d.Click("compileToolStripMenuItem");
                 Assert.Contains("Warning!: The compiler is currently busy, please wait a moment...", d.Boxes);
                 Assert.True(d.PumpUntil(() => !File.Exists(qcTemp)));
-                d.Click("clearLogToolStripMenuItem");
+                d.Click("viewLogToolStripMenuItem");
                 Assert.Equal("Alert!: No compile log was found.", d.Boxes[d.Boxes.Count - 1]);
 
                 var text = CompileToTheEnd(d, qc);
                 button.PerformClick();
                 Assert.False(log.Visible || button.Visible);
-                d.Click("clearLogToolStripMenuItem");
+                d.Click("viewLogToolStripMenuItem");
                 Assert.True(log.Visible && button.Visible);
                 Assert.Equal(text, log.Text);
 

@@ -95,7 +95,7 @@ namespace QC_Editor.Tests
         {
             Driver.Run(d =>
             {
-                d.Click("clearLogToolStripMenuItem");
+                d.Click("viewLogToolStripMenuItem");
                 Assert.Equal(new[] { "Alert!: No compile log was found." }, d.Boxes);
                 Assert.False(d.Get<TextBox>("textBox1").Visible);
             });
